@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class DecalsController : MonoBehaviour {
+    public GameObject Decals;
+
+
+
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class UIControlDisableWeapon : MonoBehaviour {
+
+    public void OnDisable()
+    {
+        InputController.Sleeping = Time.time + 0.5f;
+    }
+}
