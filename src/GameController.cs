@@ -56,6 +56,7 @@ public class GameController : MonoBehaviour
     public void Start()
     {
         PlayerParams.Load();
+        Billing.Init(AppBundle, PublicKey);
         if (PlayerContaner == null)
             Generate();
 
