@@ -170,8 +170,8 @@ public static class Scene
         record.Sprites = new[] { "rec_on", "rec_off" };
         record.Speed = 0.5f;
         GameObject turned = Make("Turned", ui, -4, -4);
-        turned.transform.localEulerAngles = new Vector3(0, 0, 30);
         Make("Look", turned).AddComponent<SpriteLook>();
+        turned.transform.localEulerAngles = new Vector3(0, 0, 30);
         TweenCallbackActivator tween = Make("Tween", ui, 8, -4).AddComponent<TweenCallbackActivator>();
         tween.Control = tween.transform;
         tween.Target = Make("TweenTarget", tween.gameObject);

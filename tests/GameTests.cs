@@ -28,7 +28,10 @@ public class GameTests
     private static void Run(params string[] commands)
     {
         foreach (string command in commands)
+        {
             Program.Run(command);
+            Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
+        }
     }
 
     private static int Count(string logged)
@@ -114,20 +117,22 @@ public class GameTests
         Run("click ShopButton", "click SPEAR 1", "wait 0.5", Wall);
         Assert.True(Active("PeakRoot"));
         Assert.Equal(4, PlayerParams.Money.Value);
-        Run(Hips);
+        Run(Hips, "wait 0.6");
         Assert.Equal(8, PlayerParams.Money.Value);
+        Assert.False(Active("PeakRoot"));
     }
 
     [Fact]
     public void GunShotsNeedAmmoAndReloadPayOnTheDummyAndMarkTheWall()
     {
         Start(2000);
+        WeaponController.Instance.WallDecals.MaxDecals = 3;
         Run("click ShopButton", "click CARBINE", "wait 0.5", Hips);
         Assert.Equal(10, PlayerParams.Money.Value);
         Assert.True(Active("ShotFlash(Clone)"));
         Run(Wall, Wall, Wall, Wall, Wall);
         Assert.Equal(5, Count("Sound: shot"));
-        Assert.Equal(4, Scene.Find("Background").transform.childCount);
+        Assert.Equal(3, Scene.Find("Background").transform.childCount);
         Run("wait 1", Wall);
         Assert.Equal(6, Count("Sound: shot"));
     }
@@ -185,7 +190,7 @@ public class GameTests
     public void ShopPagesBuyingSelectingAndClosing()
     {
         Start(1100);
-        Run("click ShopButton", "click ShopPanel OnLeft");
+        Run("click ShopButton", "click ShopPanel OnLeft", "click ShopPanel OnLeft");
         PageContaner pages = Scene.Find("Weapons").GetComponent<PageContaner>();
         Assert.Equal(7, pages.Pages.Count);
         Assert.Same(pages.Pages[0].gameObject, pages.CenterController.centeredObject);
