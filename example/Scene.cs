@@ -221,7 +221,7 @@ public static class Scene
     private static GameObject Make(string name, GameObject parent, float x = 0, float y = 0, float z = 0)
     {
         GameObject go = new GameObject(name);
-        go.transform.parent = parent == null ? null : parent.transform;
+        go.transform.parent = parent.transform;
         go.transform.localPosition = new Vector3(x, y, z);
         return go;
     }
