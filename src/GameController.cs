@@ -77,7 +77,10 @@ public class GameController : MonoBehaviour
     /// </summary>
     public void Generate()
     {
-        Destroy(PlayerContaner);
+        if (Application.isPlaying)
+            Destroy(PlayerContaner);
+        else
+            DestroyImmediate(PlayerContaner);
         PlayerContaner = Instantiate(PrefabPlayerContaner) as GameObject;
         RagdollController.Instance.IsChain = true;
         Character = PlayerContaner.GetComponent<Character>();

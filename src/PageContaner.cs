@@ -46,7 +46,7 @@ public class PageContaner : UIGrid
     {
         if (CenterController.centeredObject == null)
         {
-            Set(Pages[1]);
+            Set(Pages[Pages.Count > 1 ? 1 : 0]);
             return;
         }
 

@@ -14,7 +14,7 @@ public class RecordAnimation : MonoBehaviour {
 
     private void Start()
     {
-        _nextUpdate = Time.time + _nextUpdate;
+        _nextUpdate = Time.time + Speed;
         index = 0;
 
         Sprite.spriteName = Sprites[0];

@@ -2,9 +2,9 @@ using UnityEngine;
 
 public class SpriteLook : MonoBehaviour {
     /// <summary>
-    /// Cancels the parent's local rotation by negating its Euler angles.
+    /// Cancels the parent's local rotation.
     /// </summary>
     public void Update() {
-        transform.localEulerAngles = - transform.parent.localEulerAngles;
+        transform.localRotation = Quaternion.Inverse(transform.parent.localRotation);
     }
 }

@@ -51,6 +51,11 @@ public class WeaponController : MonoBehaviour
         InputController.OnMouseUp += OnUp;
     }
 
+    public void OnDestroy()
+    {
+        InputController.OnMouseUp -= OnUp;
+    }
+
     private Vector3 _downPos;
 
     /// <summary>
@@ -136,12 +141,8 @@ public class WeaponController : MonoBehaviour
                         {
                             Sounds.PlayScream();
                             GameController.Instance.AddCoins(WeaponCoins);
-                            AddBloodEffect(hit.collider.transform.position);
-                            // Negating x and z mirrors the aim point through the world y axis
-                            // before the gun looks at it.
+                            AddBloodEffect(hit.point);
                             Vector3 h = hit.point;
-                            h.x = -h.x;
-                            h.z = -h.z;
                             ShootRoot.transform.LookAt(h);
                         }
                         else

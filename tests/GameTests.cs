@@ -66,6 +66,11 @@ public class GameTests
         Assert.Equal(1, Count("Sound: throw"));
         Assert.Equal(1, Count("Sound: scream"));
         Assert.True(Active("Blood(Clone)"));
+
+        UnityEngine.Object.Destroy(Scene.Find("Weapon"));
+        Run(Hips, "wait 0.1");
+        Assert.Equal(1, Count("Sound: throw"));
+        Assert.Equal(4, PlayerParams.Money.Value);
     }
 
     [Fact]
@@ -325,9 +330,9 @@ public class GameTests
         Start();
         UISprite record = Scene.Find("Record").GetComponent<UISprite>();
         Run("wait 0.04");
-        Assert.Equal("rec_off", record.spriteName);
-        Run("wait 0.5");
         Assert.Equal("rec_on", record.spriteName);
+        Run("wait 0.5");
+        Assert.Equal("rec_off", record.spriteName);
         Assert.True(Scene.Find("Look").transform.eulerAngles == Vector3.zero);
         Run("click Tween OnFinish");
         Assert.True(Active("TweenTarget"));
