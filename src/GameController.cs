@@ -116,13 +116,12 @@ public class GameController : MonoBehaviour
     public void RecoverLinks()
     {
         List<WeaponPref> prefs = new List<WeaponPref>();
-        Transform weps = transform;
         foreach (GameObject glink in Character.Weapons)
         {
             if (glink != null)
             {
                 prefs.Add(new WeaponPref(glink));
-                glink.transform.parent = weps;
+                glink.transform.parent = transform;
             }
         }
 

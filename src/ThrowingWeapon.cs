@@ -45,8 +45,7 @@ public class ThrowingWeapon : MonoBehaviour
     {
         if (collision.collider.gameObject.layer == 9)
         {
-            GameObject GO = collision.gameObject;
-            if (GO)
+            if (collision.gameObject)
             {
                 Sounds.PlayScream();
                 WeaponController.AddBloodEffect(collision.contacts[0].point);

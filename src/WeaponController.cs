@@ -142,8 +142,7 @@ public class WeaponController : MonoBehaviour
                             Sounds.PlayScream();
                             GameController.Instance.AddCoins(WeaponCoins);
                             AddBloodEffect(hit.point);
-                            Vector3 h = hit.point;
-                            ShootRoot.transform.LookAt(h);
+                            ShootRoot.transform.LookAt(hit.point);
                         }
                         else
                         {
@@ -164,8 +163,7 @@ public class WeaponController : MonoBehaviour
     public void Throw(Vector3 position)
     {
         Sounds.PlayThrow();
-        Transform root = GameController.Character.Head;
-        Vector3 humanPos = root.position;
+        Vector3 humanPos = GameController.Character.Head.position;
         if (Zombie)
         {
             humanPos = position;
