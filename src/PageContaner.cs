@@ -19,9 +19,9 @@ public class PageContaner : UIGrid
 
     public ShopItem Add()
     {
-        var current = Current == null || Current.Items.Count >= MaxPageItems;
+        var needPage = Current == null || Current.Items.Count >= MaxPageItems;
         
-        if (current)
+        if (needPage)
         {
             var pageObj =  NGUITools.AddChild(gameObject, PagePrefab);
 

@@ -78,7 +78,7 @@ public class ShopController : MonoBehaviour
             Hashtable item = (Hashtable)Skins[i];
             if (i == 0)
             {
-                SelecAvatar(AddAvatar(item["prefab"].ToString(), item["name"].ToString(), MyExtension.ToInt(item["price"])));
+                SelectAvatar(AddAvatar(item["prefab"].ToString(), item["name"].ToString(), MyExtension.ToInt(item["price"])));
             }
             else
             {
@@ -179,12 +179,12 @@ public class ShopController : MonoBehaviour
             PlayerParams.Save();
         }
 
-        SelecAvatar(item);
+        SelectAvatar(item);
 
         OnClose();
     }
 
-    private void SelecAvatar(ShopItem item)
+    private void SelectAvatar(ShopItem item)
     {
         if (_selectedAvatar != null)
             _selectedAvatar.Selected = false;

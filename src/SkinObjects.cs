@@ -10,18 +10,18 @@ public class SkinObjects : SkinBase
     /// </summary>
     public override void Apply()
     {
-        GameObject[] dgr = GameController.Character.DetalsGroup;
-        if (dgr == null || dgr.Length == 0)
+        GameObject[] groups = GameController.Character.DetalsGroup;
+        if (groups == null || groups.Length == 0)
             return;
 
-        foreach (GameObject detalse in dgr)
+        foreach (GameObject group in groups)
         {
-            detalse.SetActive(false);
+            group.SetActive(false);
         }
 
-        if (dgr.Length > ModelDetalsGroup && ModelDetalsGroup >= 0)
+        if (groups.Length > ModelDetalsGroup && ModelDetalsGroup >= 0)
         {
-            dgr[ModelDetalsGroup].SetActive(true);
+            groups[ModelDetalsGroup].SetActive(true);
         }
     }
 }

@@ -170,14 +170,14 @@ public class WeaponController : MonoBehaviour
             position = new Vector3(UnityEngine.Random.Range(-1f, 1f), 0, -3);
         }
 
-        Vector3 point;
+        Vector3 direction;
         if ((Input.mousePosition - _downPos).magnitude > 25)
         {
-            point = (Input.mousePosition - _downPos).normalized;
+            direction = (Input.mousePosition - _downPos).normalized;
         }
         else
         {
-            point = (humanPos - position).normalized;
+            direction = (humanPos - position).normalized;
         }
         float len = Vector3.Distance(position, humanPos);
 
@@ -186,13 +186,13 @@ public class WeaponController : MonoBehaviour
 
         GameObject go = Instantiate(ThrowPrefab) as GameObject;
         go.transform.position = position;
-        go.rigidbody.AddForce(point*290 + force, ForceMode.VelocityChange);
+        go.rigidbody.AddForce(direction*290 + force, ForceMode.VelocityChange);
 
-        ThrowingWeapon wc = go.GetComponent<ThrowingWeapon>();
-        wc.Coins = WeaponCoins;
-        if (wc.NeedForward)
+        ThrowingWeapon weapon = go.GetComponent<ThrowingWeapon>();
+        weapon.Coins = WeaponCoins;
+        if (weapon.NeedForward)
         {
-            go.transform.forward = point;
+            go.transform.forward = direction;
         }
     }
 
@@ -230,8 +230,8 @@ public class WeaponController : MonoBehaviour
                 {
                     Destroy(ShootObject.gameObject);
                 }
-                GameObject s = Resources.Load("Weapons/" + name) as GameObject;
-                ShootObject = NGUITools.AddChild(ShootRoot, s).GetComponent<ShootWeapon>();
+                GameObject prefab = Resources.Load("Weapons/" + name) as GameObject;
+                ShootObject = NGUITools.AddChild(ShootRoot, prefab).GetComponent<ShootWeapon>();
                 break;
         }
     }
