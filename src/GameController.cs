@@ -63,7 +63,7 @@ public class GameController : MonoBehaviour
         Character = PlayerContaner.GetComponent<Character>();
 
         RagdollController.Instance.Radius = Character.RagdollRadius;
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
     }
 
     public void OnDestroy()

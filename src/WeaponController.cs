@@ -181,7 +181,7 @@ public class WeaponController : MonoBehaviour
         }
         float len = Vector3.Distance(position, humanPos);
 
-        Vector3 force = new Vector3(0, 0, 0);
+        Vector3 force = Vector3.zero;
         force.y += len*UnityEngine.Random.Range(35f, 45f);
 
         GameObject go = Instantiate(ThrowPrefab) as GameObject;
